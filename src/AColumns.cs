@@ -1,0 +1,11 @@
+namespace BelbeRo.Models
+{
+    /// <summary> Abstract Columns </summary>
+    public abstract class AColumns
+    {
+        /// <summary> Constructor </summary>
+        protected AColumns()
+        {
+        }
+    }
+}

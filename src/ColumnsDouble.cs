@@ -1,0 +1,13 @@
+namespace BelbeRo.Models
+{
+    public class ColumnsDouble : AColumns
+    {
+        public ushort lib { get; set; }
+        public uint id { get; set; }
+        public uint master_id { get; set; }
+        public string field { get; set; }
+        public double value { get; set; }
+        public byte weight { get; set; }
+        public uint? source_id { get; set; }
+    }
+}
