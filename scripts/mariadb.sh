@@ -12,7 +12,7 @@ if ! command -v mariadbd >/dev/null 2>&1; then
     apt-get update
     DEBIAN_FRONTEND=noninteractive apt-get install -y mariadb-server
 fi
-service mariadb start >/dev/null || service mariadb status
+service mariadb start
 for _ in $(seq 30); do mysqladmin ping >/dev/null 2>&1 && break; sleep 1; done
 
 mysql <<SQL

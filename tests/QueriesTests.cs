@@ -1,5 +1,6 @@
 using BelbeRo.Methods;
 using BelbeRo.Models;
+using BelbeRo.Models.Responses;
 using MySqlConnector;
 using SMLite.Models;
 using System;
@@ -49,6 +50,17 @@ namespace BelbeRo.Tests
             return Where(("master_id", new[] { master.ToString() }));
         }
 
+        /// <summary> The row that the ByMasterID reader returns, then the one row of the ByWhere reader, both OK </summary>
+        private static IEnumerable<T> ByMasterIDAndByWhere<T>(Func<ushort, int, string, Response<T>> one, Func<ushort, Dictionary<string, List<string>>, string, ResponseList<T>> all, uint master)
+            where T : AColumns, new()
+        {
+            var single = one(Lib, (int)master, Conn);
+            var list = all(Lib, Master(master), Conn);
+            OK(single.Alert);
+            OK(list.Alert);
+            return new[] { single.Result, Assert.Single(list.Result) };
+        }
+
         private static void OK(Alert alert)
         {
             Assert.Equal(Alert.OK().Status, alert.Status);
@@ -89,12 +101,7 @@ namespace BelbeRo.Tests
             uint master = Entry();
             uint id = Insert("INSERT INTO lib_1_names (master_id, lang, field, text, weight, popularity) VALUES (@p0, NULL, 'title', 'Rose', 3, 44)", master);
 
-            var one = Queries.GetNamesByMasterID(Lib, (int)master, Conn);
-            var all = Queries.GetNamesByWhere(Lib, Master(master), Conn);
-
-            OK(one.Alert);
-            OK(all.Alert);
-            foreach (var r in new[] { one.Result, Assert.Single(all.Result) })
+            foreach (var r in ByMasterIDAndByWhere(Queries.GetNamesByMasterID, Queries.GetNamesByWhere, master))
             {
                 Assert.Equal((Lib, id, master, "", "title", "Rose", (byte)3, 44u), (r.lib, r.id, r.master_id, r.lang, r.field, r.text, r.weight, r.popularity));
             }
@@ -106,12 +113,7 @@ namespace BelbeRo.Tests
             uint master = Entry();
             uint id = Insert("INSERT INTO lib_1_descriptions (master_id, lang, field, text, weight, source_id) VALUES (@p0, 'en', 'summary', NULL, 4, NULL)", master);
 
-            var one = Queries.GetDescriptionsByMasterID(Lib, (int)master, Conn);
-            var all = Queries.GetDescriptionsByWhere(Lib, Master(master), Conn);
-
-            OK(one.Alert);
-            OK(all.Alert);
-            foreach (var r in new[] { one.Result, Assert.Single(all.Result) })
+            foreach (var r in ByMasterIDAndByWhere(Queries.GetDescriptionsByMasterID, Queries.GetDescriptionsByWhere, master))
             {
                 Assert.Equal((Lib, id, master, "en", "summary", "", (byte)4, (uint?)null), (r.lib, r.id, r.master_id, r.lang, r.field, r.text, r.weight, r.source_id));
             }
@@ -123,12 +125,7 @@ namespace BelbeRo.Tests
             uint master = Entry();
             uint id = Insert("INSERT INTO lib_1_varchar (master_id, field, value, weight, source_id) VALUES (@p0, 'colour', 'red', 5, 8)", master);
 
-            var one = Queries.GetVarcharByMasterID(Lib, (int)master, Conn);
-            var all = Queries.GetVarcharByWhere(Lib, Master(master), Conn);
-
-            OK(one.Alert);
-            OK(all.Alert);
-            foreach (var r in new[] { one.Result, Assert.Single(all.Result) })
+            foreach (var r in ByMasterIDAndByWhere(Queries.GetVarcharByMasterID, Queries.GetVarcharByWhere, master))
             {
                 Assert.Equal((Lib, id, master, "colour", "red", (byte)5, (uint?)8), (r.lib, r.id, r.master_id, r.field, r.value, r.weight, r.source_id));
             }
@@ -140,12 +137,7 @@ namespace BelbeRo.Tests
             uint master = Entry();
             uint id = Insert("INSERT INTO lib_1_boolean (master_id, field, value, weight, source_id) VALUES (@p0, 'edible', 1, 6, NULL)", master);
 
-            var one = Queries.GetBooleanByMasterID(Lib, (int)master, Conn);
-            var all = Queries.GetBooleanByWhere(Lib, Master(master), Conn);
-
-            OK(one.Alert);
-            OK(all.Alert);
-            foreach (var r in new[] { one.Result, Assert.Single(all.Result) })
+            foreach (var r in ByMasterIDAndByWhere(Queries.GetBooleanByMasterID, Queries.GetBooleanByWhere, master))
             {
                 Assert.Equal((Lib, id, master, "edible", true, (byte)6, (uint?)null), (r.lib, r.id, r.master_id, r.field, r.value, r.weight, r.source_id));
             }
@@ -157,12 +149,7 @@ namespace BelbeRo.Tests
             uint master = Entry();
             uint id = Insert("INSERT INTO lib_1_date (master_id, field, value, weight, source_id) VALUES (@p0, 'found', '2020-05-17 08:30:00', 7, 9)", master);
 
-            var one = Queries.GetDateByMasterID(Lib, (int)master, Conn);
-            var all = Queries.GetDateByWhere(Lib, Master(master), Conn);
-
-            OK(one.Alert);
-            OK(all.Alert);
-            foreach (var r in new[] { one.Result, Assert.Single(all.Result) })
+            foreach (var r in ByMasterIDAndByWhere(Queries.GetDateByMasterID, Queries.GetDateByWhere, master))
             {
                 Assert.Equal((Lib, id, master, "found", new DateTime(2020, 5, 17, 8, 30, 0), (byte)7, (uint?)9), (r.lib, r.id, r.master_id, r.field, r.value, r.weight, r.source_id));
             }
@@ -174,12 +161,7 @@ namespace BelbeRo.Tests
             uint master = Entry();
             uint id = Insert("INSERT INTO lib_1_double (master_id, field, value, weight, source_id) VALUES (@p0, 'height', 2.25, 8, NULL)", master);
 
-            var one = Queries.GetDoubleByMasterID(Lib, (int)master, Conn);
-            var all = Queries.GetDoubleByWhere(Lib, Master(master), Conn);
-
-            OK(one.Alert);
-            OK(all.Alert);
-            foreach (var r in new[] { one.Result, Assert.Single(all.Result) })
+            foreach (var r in ByMasterIDAndByWhere(Queries.GetDoubleByMasterID, Queries.GetDoubleByWhere, master))
             {
                 Assert.Equal((Lib, id, master, "height", 2.25, (byte)8, (uint?)null), (r.lib, r.id, r.master_id, r.field, r.value, r.weight, r.source_id));
             }
@@ -191,12 +173,7 @@ namespace BelbeRo.Tests
             uint master = Entry();
             uint id = Insert("INSERT INTO lib_1_files (master_id, field, fs, value, weight, source_id) VALUES (@p0, 'photo', 'local', 'rose.jpg', 9, 10)", master);
 
-            var one = Queries.GetFileByMasterID(Lib, (int)master, Conn);
-            var all = Queries.GetFileByWhere(Lib, Master(master), Conn);
-
-            OK(one.Alert);
-            OK(all.Alert);
-            foreach (var r in new[] { one.Result, Assert.Single(all.Result) })
+            foreach (var r in ByMasterIDAndByWhere(Queries.GetFileByMasterID, Queries.GetFileByWhere, master))
             {
                 Assert.Equal((Lib, id, master, "photo", "local", "rose.jpg", (byte)9, (uint?)10), (r.lib, r.id, r.master_id, r.field, r.fs, r.value, r.weight, r.source_id));
             }
@@ -209,12 +186,7 @@ namespace BelbeRo.Tests
             uint id = Insert("INSERT INTO lib_1_value (master_id, `row`, `column`, field, type, value_1, value_2, value_3, value_4, lib_1, id_1, lib_2, id_2) "
                 + "VALUES (@p0, 300, 4, NULL, 'range', 1.25, NULL, 3.5, NULL, 2, 80000, NULL, 9)", master);
 
-            var one = Queries.GetValueByMasterID(Lib, (int)master, Conn);
-            var all = Queries.GetValueByWhere(Lib, Master(master), Conn);
-
-            OK(one.Alert);
-            OK(all.Alert);
-            foreach (var r in new[] { one.Result, Assert.Single(all.Result) })
+            foreach (var r in ByMasterIDAndByWhere(Queries.GetValueByMasterID, Queries.GetValueByWhere, master))
             {
                 Assert.Equal((Lib, id, master, (ushort)300, (byte)4, "", "range"), (r.lib, r.id, r.master_id, r.row, r.column, r.field, r.type));
                 Assert.Equal((1.25, (double?)null, 3.5, (double?)null), (r.value_1, r.value_2, r.value_3, r.value_4));
