@@ -15,7 +15,6 @@ namespace BelbeRo.Methods
     using SMLite.Models;
     using System;
     using System.Collections.Generic;
-    using System.Data.Common;
 
     /// <summary>
     /// Only static methods and constants, so concurrent calls share nothing except the connection
